@@ -272,7 +272,7 @@ public class GameController : MonoBehaviour
         if (PlayerPrefs.HasKey("Logged") && PlayerPrefs.GetInt("Logged") == 1)
         {
             // A post is made only if this high score beats the last value stored under
-            // GoogleHighScore. That key is never written in these files.
+            // GoogleHighScore, which HighScoreLeaderboard stores when a post succeeds.
             if (this.highScore > googleHighScore && this.highScoreLeaderboard != null)
                 this.highScoreLeaderboard.PostHighScore(this.highScore);
             this.UnlockAchievements();

@@ -69,7 +69,10 @@ public class MenuSelection : MonoBehaviour
             if (PlayerPrefs.HasKey("Logged") && PlayerPrefs.GetInt("Logged") != 1)
             {
                 if (GUI.Button(new Rect(w, h*3, w, w), new GUIContent(playGamesIcon, "Login to Google Play Games")))
+                {
                     Debug.Log("Login Google Play Games");
+                    socialInterface.SignIn();
+                }
                 if (GUI.Button(new Rect(w*3, h*3, w, w), new GUIContent(creditsIcon, "Credits")))
                 {
                     PlayerPrefs.SetInt("Credits", 1);
