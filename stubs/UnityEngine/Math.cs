@@ -102,7 +102,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
     }
 
     /// <summary>Measured from the top left of the screen, as GUI rects are.</summary>

@@ -159,7 +159,6 @@ namespace UnityEngine
             if (near > far)
                 return false;
             hitInfo.point = ray.origin + ray.direction * near;
-            hitInfo.distance = near;
             return true;
         }
     }
