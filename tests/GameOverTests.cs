@@ -16,8 +16,7 @@ namespace Tests
             Load("startMenu");
             Load("game");
             GameController controller = Find<GameController>();
-            for (int i = 0; i < 500 && !controller.IsGameOver(); i++)
-                Engine.Step(new Touch { position = new Vector3(400, 160, 0), phase = TouchPhase.Stationary });
+            Touching(400, 160, 10, controller.IsGameOver);
             Assert.Null(Named("Player"));
             Assert.Equal(1, Count("Player Explosion(Clone)"));
             int score = PlayerPrefs.GetInt("Final Score");

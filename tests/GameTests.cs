@@ -142,8 +142,7 @@ namespace Tests
             Load("game");
             GameObject asteroid = Hazards()[0];
             float x = (asteroid.transform.position.x / 10 + 0.5f) * 800;
-            for (int i = 0; i < 100 && asteroid != null; i++)
-                Engine.Step(new Touch { position = new Vector3(x, 160, 0), phase = TouchPhase.Stationary });
+            Touching(x, 160, 2, () => asteroid == null);
             Assert.True(asteroid == null);
             Assert.Equal("Score: 10", Text("Score Text"));
             Assert.Equal(1, Count("Explosion(Clone)"));
@@ -155,8 +154,7 @@ namespace Tests
             Load("game");
             GameObject asteroid = Hazards()[0];
             // The ship keeps to the far right, out of the asteroid's way.
-            for (int i = 0; i < 300 && asteroid != null; i++)
-                Engine.Step(new Touch { position = new Vector3(800, 160, 0), phase = TouchPhase.Stationary });
+            Touching(800, 160, 6, () => asteroid == null);
             Assert.True(asteroid == null);
             Assert.True(asteroid.transform.position.z < -8);
             Assert.Equal("Score: 2", Text("Score Text"));

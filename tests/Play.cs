@@ -28,9 +28,10 @@ namespace Tests
 
         protected static void Tap(float x, float y) => Engine.Hold(x, y, 0.1f);
 
-        protected static void Touching(float x, float y, float seconds)
+        /// <summary>A finger held at (x, y) for that long, or until it is done.</summary>
+        protected static void Touching(float x, float y, float seconds, Func<bool> done = null)
         {
-            for (int i = 0; i < seconds / Time.deltaTime; i++)
+            for (int i = 0; i < seconds / Time.deltaTime && !(done != null && done()); i++)
                 Engine.Step(new Touch { position = new Vector3(x, y, 0), phase = TouchPhase.Stationary });
         }
 
