@@ -29,7 +29,7 @@ public class GameOverMenu : MonoBehaviour
 
     public GUIStyle tooltipStyle;
 
-    public GameOverMenu()
+    public virtual void Awake()
     {
         // The same fifth-of-screen grid as the credits screen, floored to whole pixels by integer
         // division.

@@ -25,9 +25,9 @@ public class InitGameBackground : MonoBehaviour
         Vector3 lowerLeft = Camera.main.ViewportToWorldPoint(Vector3.zero);
         Vector3 upperRight = Camera.main.ViewportToWorldPoint(Vector3.one);
         Debug.Log(lowerLeft + " "+ upperRight);
-        // The depth of the viewport is averaged from both corners and moved back from the
-        // lower-left z, pushing the background behind the play area.
-        position.z = lowerLeft.z - (Mathf.Abs(lowerLeft.z) + Mathf.Abs(upperRight.z)) / 2;
+        // The depth of the viewport is averaged from both corners, centring the background on
+        // the screen.
+        position.z = (lowerLeft.z + upperRight.z) / 2;
         // A fixed y of -1 keeps the background below objects on the y = 0 plane.
         position.y = -1.0f;
         transform.position = position;

@@ -28,9 +28,10 @@ public class MenuSelection : MonoBehaviour
     private bool starting;
 
     /// <summary>
-    /// Screen size is read once here, so later resizing does not move the buttons.
+    /// Screen size is read once here, when the scene has loaded, so later resizing does not move
+    /// the buttons.
     /// </summary>
-    public MenuSelection()
+    void Awake()
     {
         tap = true;
         w = Screen.width / 5;
@@ -129,9 +130,9 @@ public class MenuSelection : MonoBehaviour
                 if (tap && playAsteroid.collider.Raycast(ray, out hit, 50))
                 {
                     Debug.Log ("Hit detected on object " + name + " at point " + hit.point);
-                    // The game only starts from the object named "MenuController" and when the
-                    // camera script was found.
-                    if (name == "MenuController" && moveCamera != null)               
+                    // The game only starts from the object named "MenuController", when the
+                    // camera script was found, and once.
+                    if (name == "MenuController" && moveCamera != null && !starting)
                         StartCoroutine(StartGame (touch));
                 }
                 // The flag resets after every release so the next touch is judged afresh.

@@ -13,7 +13,7 @@ public class PauseGame : MonoBehaviour
     // Pixel size
     private float w; // w = Screen.width / 5
 
-    public PauseGame()
+    void Awake()
     {
         w = Screen.width / 5;
     }

@@ -191,8 +191,8 @@ public class PlayerController : MonoBehaviour
                 if (Mathf.Abs(xDist) >= this.shipMoveMargin)
                 {
                     // Dividing by the sum of absolute offsets makes |x| + |y| equal 1, so the
-                    // speed is the same in every direction.
-                    xDist = xDist / totalDist;
+                    // speed is the same in every direction. A y inside its dead zone is left out.
+                    xDist = xDist / (Mathf.Abs(yDist) >= this.shipMoveMargin ? totalDist : Mathf.Abs(xDist));
                 }
                 else
                 {

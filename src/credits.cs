@@ -10,7 +10,7 @@ public class Credits : MonoBehaviour
 
     private float h;
 
-    public Credits()
+    public virtual void Awake()
     {
         // Integer division runs before the float assignment, so the grid cell is a whole pixel
         // count: a 1080-wide screen gives 216, a 1083-wide screen also gives 216.

@@ -124,6 +124,7 @@ namespace Tests
             Assert.Equal("(16.0, 16.0, 16.0)", Named("Background").transform.localScale.ToString());
             Assert.Equal("(0.0, -1.0, 0.0)", Named("Background").transform.position.ToString());
             Assert.Equal("(10.0, 10.0, 10.0)", Named("Stars").transform.localScale.ToString());
+            Assert.Equal("(0.0, -1.0, 0.0)", Named("Stars").transform.position.ToString());
             Assert.Equal("(30.0, 1.0, 16.0)", Named("Boundary").transform.localScale.ToString());
             Assert.Equal("(3.2, 3.2, 3.2)", Named("Player").transform.localScale.ToString());
             Boundary boundary = Find<PlayerController>().boundary;

@@ -38,6 +38,8 @@ namespace Tests
             Load("startMenu");
             GameObject camera = Named("Main Camera");
             Tap(440, 480);
+            // A second tap during the start delay fires nothing more.
+            Tap(360, 480);
             Assert.True(Until(() => Named("Explosion(Clone)") != null, 1));
             Assert.Equal(0.5f, Named("Explosion(Clone)").transform.position.x, 3);
             Engine.Wait(1);
