@@ -25,9 +25,9 @@ public class DestroyByContact : MonoBehaviour
 
     public virtual void Start()
     {
-        GameObject obj = GameObject.FindWithTag("GameController");
-        if (obj != null)
-            this.gameController = (GameController)obj.GetComponent(typeof(GameController));
+        GameObject gameControllerObject = GameObject.FindWithTag("GameController");
+        if (gameControllerObject != null)
+            this.gameController = (GameController)gameControllerObject.GetComponent(typeof(GameController));
         if (this.gameController == null)
             Debug.Log("Cannot find 'GameController' script");
     }
@@ -101,7 +101,7 @@ public class DestroyByContact : MonoBehaviour
             }
             else
             {
-                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Error in HazardPass (DestroyByContact.js), asteroid type ", this.type), " not recognized"));
+                Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Error in HazardPass (DestroyByContact.cs), asteroid type ", this.type), " not recognized"));
             }
         }
     }

@@ -17,9 +17,9 @@ public class InitBoundary : MonoBehaviour
         scale.z = Mathf.Abs(scale.z);
         scale.y = 1f;
         this.transform.localScale = scale;
-        Vector3 vector = UnityEngine.Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0.5f));
-        vector.y = 0;
-        this.transform.position = vector;
+        Vector3 position = UnityEngine.Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0.5f));
+        position.y = 0;
+        this.transform.position = position;
     }
 
     public virtual void OnTriggerExit(Collider other)

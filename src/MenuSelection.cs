@@ -20,7 +20,7 @@ public class MenuSelection : MonoBehaviour
     private HighScoreLeaderboard highScoreLeaderboard;
     private Achievements achievements;
     private bool tap;
-    private CameraMovement moveCamera;
+    private CameraMovement cameraMovement;
 
     // Pixel size
     private float w, h; // w = Screen.width / 5, h = Screen.height / 5
@@ -41,9 +41,9 @@ public class MenuSelection : MonoBehaviour
     void Start()
     {
         starting = false;
-        moveCamera = (CameraMovement)Camera.main.GetComponent (typeof(CameraMovement));
-        if (moveCamera == null)
-            Debug.Log ("Cannot find 'MoveCamera' script");
+        cameraMovement = (CameraMovement)Camera.main.GetComponent (typeof(CameraMovement));
+        if (cameraMovement == null)
+            Debug.Log ("Cannot find 'CameraMovement' script");
         socialInterface = (SocialInterface)GetComponent(typeof (SocialInterface));
         if (socialInterface == null)
             Debug.Log ("Cannot find 'SocialInterface' script");
@@ -132,7 +132,7 @@ public class MenuSelection : MonoBehaviour
                     Debug.Log ("Hit detected on object " + name + " at point " + hit.point);
                     // The game only starts from the object named "MenuController", when the
                     // camera script was found, and once.
-                    if (name == "MenuController" && moveCamera != null && !starting)
+                    if (name == "MenuController" && cameraMovement != null && !starting)
                         StartCoroutine(StartGame (touch));
                 }
                 // The flag resets after every release so the next touch is judged afresh.
@@ -155,6 +155,6 @@ public class MenuSelection : MonoBehaviour
         
         // The one-second pause lets the shot reach the asteroid before the camera moves.
         yield return new WaitForSeconds (1);
-        moveCamera.MoveCamera ();
+        cameraMovement.MoveCamera ();
     }
 }

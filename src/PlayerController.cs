@@ -44,7 +44,7 @@ public class PlayerController : MonoBehaviour
     private float nextFire;
 
     // Vertical offset of the target above the touch point
-    private int pixelHeight;
+    private int targetOffset;
 
     // 1.5% of screen height
     private int shipMoveMargin;
@@ -118,7 +118,7 @@ public class PlayerController : MonoBehaviour
         this.paused = false;
         // The target sits 7.5% of the screen height above the finger, so the ship is not hidden
         // under it. There is a 1.5% dead zone per axis.
-        this.pixelHeight = Mathf.RoundToInt(UnityEngine.Camera.main.pixelHeight * 0.075f);
+        this.targetOffset = Mathf.RoundToInt(UnityEngine.Camera.main.pixelHeight * 0.075f);
         this.shipMoveMargin = Mathf.RoundToInt(UnityEngine.Camera.main.pixelHeight * 0.015f);
 
         // The following part is just for visuals: initialise the real size of the ship
@@ -179,7 +179,7 @@ public class PlayerController : MonoBehaviour
                 // Set velocity towards where the input is
                 Touch touch = Input.GetTouch(0);
                 float x = touch.position.x;
-                float y = touch.position.y + (float)this.pixelHeight;
+                float y = touch.position.y + (float)this.targetOffset;
                 // The following part calculates the ideal path for the ship to move where the player is holding down his finger and the angle in which the ship should move
                 Vector3 screenPos = UnityEngine.Camera.main.WorldToScreenPoint(this.transform.position);
                 // differences
