@@ -17,7 +17,7 @@ public class CameraMovement : MonoBehaviour
             // The level loads each frame while z stays at or below -4 until the scene changes.
             if (transform.position.z <= -4) // -4 = end point
             {
-                rigidbody.velocity = new Vector3 (0, 0, 0);
+                rigidbody.velocity = Vector3.zero;
                 Debug.Log ("Loading game");
                 Application.LoadLevel ("game");
             }

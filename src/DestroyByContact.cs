@@ -53,12 +53,11 @@ public class DestroyByContact : MonoBehaviour
         // asteroid.
         if (other.tag == "Beam")
             this.HazardPass(true);
-        int asteroidType = this.type;
-        if (asteroidType == 2)
+        if (this.type == 2)
         {
             // A type 2 asteroid turns to a random yaw between -15 and 15 degrees before splitting.
             // The two halves inherit it and fan out by ±10 degrees, 0.2 units apart.
-            this.transform.rotation = Quaternion.Euler(0, (float)(UnityEngine.Random.value * 30 - 15), 0);
+            this.transform.rotation = Quaternion.Euler(0, UnityEngine.Random.value * 30 - 15, 0);
             GameObject leftAsteroid = (GameObject)UnityEngine.Object.Instantiate(this.astBasic, this.transform.position, this.transform.rotation);
             Vector3 leftPos = leftAsteroid.transform.position;
             leftPos.x = leftAsteroid.transform.position.x - 0.2f;
@@ -86,16 +85,15 @@ public class DestroyByContact : MonoBehaviour
         {
             // Unhit hazards count by type: a type 2 asteroid counts as 3, matching the three
             // asteroidsInWave it added at spawn. Type 1 is not listed and only logs.
-            int asteroidType = this.type;
-            if (asteroidType == 0)
+            if (this.type == 0)
             {
                 this.gameController.PassedHazard(destroyed, 1);
             }
-            else if (asteroidType == 2)
+            else if (this.type == 2)
             {
                 this.gameController.PassedHazard(destroyed, 3);
             }
-            else if (asteroidType == 3)
+            else if (this.type == 3)
             {
                 this.gameController.PassedHazard(destroyed, 1);
             }

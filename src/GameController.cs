@@ -194,12 +194,12 @@ public class GameController : MonoBehaviour
                         spawnRotation = Quaternion.Euler(new Vector3(0, 300, 0));
                         // The fast asteroid comes in diagonally from a side. The x offset grows
                         // with the index, scaled by the aspect ratio, and z is index + 4.
-                        spawnPosition = new Vector3(-this.proportion * s, 0, (float)(s + 4));
+                        spawnPosition = new Vector3(-this.proportion * s, 0, s + 4);
                     }
                     else
                     {
                         spawnRotation = Quaternion.Euler(new Vector3(0, 60, 0));
-                        spawnPosition = new Vector3(this.proportion * s, 0, (float)(s + 4));
+                        spawnPosition = new Vector3(this.proportion * s, 0, s + 4);
                     }
                     UnityEngine.Object.Instantiate(this.fasteroid, spawnPosition, spawnRotation);
                     this.asteroidsInWave++;

@@ -130,14 +130,14 @@ public class PlayerController : MonoBehaviour
         else
             scale.Set(scale.x, scale.x, scale.x);
         // The ship is a fifth of the larger viewport span.
-        scale.Scale(new Vector3(1 / (float)5, 1 / (float)5, 1 / (float)5));
+        scale.Scale(new Vector3(1 / 5f, 1 / 5f, 1 / 5f));
         this.transform.localScale = scale;
         Vector3 position = UnityEngine.Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.2f, 0.5f));
         position.y = 0;
         this.transform.position = position;
         //Get speed from viewport to world positions
-        Vector3 xStart = UnityEngine.Camera.main.ViewportToWorldPoint(new Vector3(0, 0, 0));
-        Vector3 xEnd = UnityEngine.Camera.main.ViewportToWorldPoint(new Vector3(1, 1, 1));
+        Vector3 xStart = UnityEngine.Camera.main.ViewportToWorldPoint(Vector3.zero);
+        Vector3 xEnd = UnityEngine.Camera.main.ViewportToWorldPoint(Vector3.one);
         // The speed equals the world width of the screen, so crossing it takes about one second on
         // any device.
         this.speed = Mathf.Abs(xStart.x) + Mathf.Abs(xEnd.x);
@@ -179,7 +179,7 @@ public class PlayerController : MonoBehaviour
                 // Set velocity towards where the input is
                 Touch touch = Input.GetTouch(0);
                 float x = touch.position.x;
-                float y = touch.position.y + (float)this.targetOffset;
+                float y = touch.position.y + this.targetOffset;
                 // The following part calculates the ideal path for the ship to move where the player is holding down his finger and the angle in which the ship should move
                 Vector3 screenPos = UnityEngine.Camera.main.WorldToScreenPoint(this.transform.position);
                 // differences
@@ -211,7 +211,7 @@ public class PlayerController : MonoBehaviour
                     totalDist = totalDist - Mathf.Abs(yDist);
                     yDist = 0;
                 }
-                Vector3 movement = new Vector3(xDist, (float)0, yDist);
+                Vector3 movement = new Vector3(xDist, 0, yDist);
                 movement = movement * this.speed;
                 this.rigidbody.velocity = movement;
 
